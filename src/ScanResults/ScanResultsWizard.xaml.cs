@@ -181,7 +181,7 @@ namespace Wizards.ScanResults
             Close();
         }
 
-        void OnButtonCloselClick(object sender, RoutedEventArgs e)
+        void OnButtonCloseClick(object sender, RoutedEventArgs e)
         {
             ReturnValue = (Int32)EReturnCode.eRC_Close;
             Close();
