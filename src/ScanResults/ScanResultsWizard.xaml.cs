@@ -112,7 +112,7 @@ namespace Wizards.ScanResults
             data.DescriptionString = string.Format(translation.GetStringById(LanguageIDs.DESCRIPTION_MESSAGEBOX_WITH_UPDATE_ALL), strUpdateAll, strUpdate);
 
             var inlines = ParseInlines(data.DescriptionString);
-            if (!inlines.Equals(null))
+            if (inlines != null)
             {
                 DescriptionControl.Inlines.AddRange(inlines);
             }
